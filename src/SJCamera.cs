@@ -1,0 +1,115 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SJCamera : MonoBehaviour
+{
+    [SerializeField] private float seeangle = 0.2f;
+    [SerializeField] private float fadeSpeed = 1f;
+    private Transform player;
+    [HideInInspector]
+    public Transform target;
+    [SerializeField] private RawImage rawImage;
+
+    private float currentAngle;
+    private float currentMT;
+
+    private Vector3 Office;
+    [HideInInspector]
+    public bool moveTotarget;
+    [HideInInspector]
+    public bool suitAngle;
+
+
+    void Start()
+    {
+        player = GameObject.FindGameObjectWithTag("Player").transform;
+        // The offset from the tagged Player at start is kept for every later target, so the camera
+        // keeps the same framing.
+        Office = transform.position - player.position;
+
+        target = player;
+    }
+
+    public void ChangeTarget(SJCharacter trans)
+    {
+        target = trans.transform;
+        StartCoroutine("MoveTarget");
+    }
+
+    private void LateUpdate()
+    {
+        if (target && !moveTotarget)
+        {
+            FollowTarget();
+        }
+    }
+
+    private void FollowTarget()
+    {
+        currentAngle = Vector3.Angle(transform.forward, target.position - transform.position);
+        // Only reposition once the target drifts more than seeangle degrees off the view axis.
+        if (currentAngle > seeangle)
+        {
+            Vector3 targetpos = target.position + Office;
+            transform.position = targetpos;
+        }
+    }
+
+    public void CameraFade()
+    {
+        StartCoroutine("FadeOutAndIn");
+    }
+
+    IEnumerator FadeOutAndIn()
+    {
+        Debug.Log("raw run");
+        rawImage.color = Color.clear;
+        rawImage.gameObject.SetActive(true);
+
+        // Lerp from clear to black slows near the end, so the loop stops at 0.98 alpha rather than
+        // waiting for 1.
+        while (rawImage.color.a < 0.98f)
+        {
+            rawImage.color = Color.Lerp(rawImage.color, Color.black, fadeSpeed * Time.deltaTime);
+            yield return Time.deltaTime;
+        }
+
+        while (rawImage.color.a >= 0.1f)
+        {
+            // Fading back to clear runs at twice the fade-in rate.
+            rawImage.color = Color.Lerp(rawImage.color, Color.clear, 2 *fadeSpeed * Time.deltaTime);
+            yield return Time.deltaTime;
+        }
+
+        rawImage.gameObject.SetActive(false);
+
+        StopCoroutine("FadeOutAndIn");
+    }
+
+    IEnumerator MoveTarget()
+    {
+        currentMT = 0;
+
+        // Speed is chosen so the gap would close in 0.6 s at its start rate; e.g. 3 units apart
+        // gives 5 units/s.
+        float moveSpeed = Vector3.Distance(this.transform.position, target.position + Office) / 0.6f;
+
+        // While set, LateUpdate skips FollowTarget so the two position writers never fight.
+        moveTotarget = true;
+        while (currentMT < 0.6f)
+        {
+            transform.position = Vector3.Lerp(this.transform.position, target.position + Office, moveSpeed * Time.deltaTime);
+            currentMT += Time.deltaTime;
+
+            yield return Time.deltaTime;
+        }
+        // Lerp toward a moving goal never lands exactly, so the offset position is set outright at
+        // the end.
+        transform.position = target.position + Office;
+        moveTotarget = false;
+
+        StopCoroutine("MoveTarget");
+    }
+}
