@@ -5,9 +5,13 @@ public class PlayerEnterCandy : MonoBehaviour
     public GameObject changeButton;
 
     /// <summary>
-    /// Collisions are received but no response happens here.
+    /// A Player touching the candy shows the change-character button.
     /// </summary>
     private void OnCollisionEnter(Collision collision)
     {
+        if (collision.transform.CompareTag("Player"))
+        {
+            changeButton.SetActive(true);
+        }
     }
 }

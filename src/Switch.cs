@@ -14,6 +14,11 @@ public class Switch : MonoBehaviour
     public virtual void DumpBalloon()
     {
     }//给气球拆机
+    private void OnMouseDown()
+    {
+        // Tapping the mechanism takes its balloon back; DumpBalloon checks that it holds one.
+        DumpBalloon();
+    }
     /// <summary>
     /// Mount and dump are allowed only when every responder is idle. An empty array allows them.
     /// </summary>

@@ -64,7 +64,7 @@ public class TranslateResponder : Responder
         currentMoveTime = 0f;
         state = ResponderState.Moving;
         Vector3 moveV = (target - transform.position) / moveTime;
-        rigi.velocity = moveV * Time.deltaTime;
+        rigi.velocity = moveV;
         while (currentMoveTime < moveTime)
         {
             currentMoveTime += Time.deltaTime;

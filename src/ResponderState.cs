@@ -1,0 +1,5 @@
+public enum ResponderState
+{
+    Idle,
+    Moving
+}

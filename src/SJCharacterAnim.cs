@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SJCharacterAnim : MonoBehaviour
+{
+    Animator animator;
+    private void Awake()
+    {
+        animator = GetComponent<Animator>();
+    }
+    public void Cheer()
+    {
+        animator.SetTrigger("Cheer");
+    }
+}

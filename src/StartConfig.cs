@@ -1,0 +1,6 @@
+[System.Serializable]
+public class StartConfig
+{
+    public MountSwitch mount;
+    public SJBalloon ballon;
+}

@@ -1,0 +1,12 @@
+public enum OutputType
+{
+    Single,
+    Double
+}
+
+[System.Serializable]
+public class Transmit
+{
+    public Responder responder;
+    public OutputType outputType;
+}
