@@ -59,11 +59,12 @@ public class GameTests
     public void StickWalksTheCharacterAndTurnsTheArrow()
     {
         Level();
-        Play("stick 0 1", "wait 0.5");
+        Assert.False(Shown("Arrow"));
+        Play("stick 0 -1", "wait 0.5");
         Assert.True(Shown("Arrow"));
-        Assert.Equal(90, Find("Arrow").transform.localEulerAngles.z, 1);
+        Assert.Equal(270, Find("Arrow").transform.localEulerAngles.z, 1);
         Play("stick 0 0", "wait 0.5");
-        Near(new Vector3(0, 0, 1), Find("Player").transform.position);
+        Near(new Vector3(0, 0, -1), Find("Player").transform.position);
         Assert.False(Shown("Arrow"));
     }
 
@@ -91,11 +92,12 @@ public class GameTests
         Level();
         Play("stick 0 -1", "wait 0.6", "stick 0 0", "press Change", "press Change");
         Vector3 captain = Find("Player").transform.position;
+        Assert.True(Shown("Ghost"));
         Near(captain, Find("Ghost").transform.position);
         Assert.True(Find("GhostShow").transform.GetChild(0).GetComponent<ParticleSystem>().isPlaying);
         Assert.True(Get<AudioSource>("GameManager").isPlaying);
         Assert.Equal("character1", Picture("Change"));
-        Assert.Equal(Find("Ghost").transform, Get<SJCamera>("Camera").target);
+        Assert.Same(Find("Ghost").transform, Get<SJCamera>("Camera").target);
         Play("wait 1", "stick 1 0", "wait 0.5", "stick 0 0");
         Near(captain, Find("Player").transform.position);
         Play("press Change", "wait 1", "stick -1 0", "wait 0.5", "stick 0 0");
@@ -114,7 +116,7 @@ public class GameTests
         Assert.False(Shown("Ghost"));
         Assert.True(Find("GhostHide").transform.GetChild(0).GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal("character0", Picture("Change"));
-        Assert.Equal(Find("Player").transform, Get<SJCamera>("Camera").target);
+        Assert.Same(Find("Player").transform, Get<SJCamera>("Camera").target);
         float x = Find("Player").transform.position.x;
         Play("wait 1", "stick 1 0", "wait 0.5", "stick 0 0");
         Assert.Equal(x + 1, Find("Player").transform.position.x, 1);
@@ -125,11 +127,13 @@ public class GameTests
     public void CharacterDeadFadesToBlackAndBack()
     {
         Level();
-        Play("send GameManager CharacterDead", "wait 1");
+        Play("send GameManager CharacterDead");
+        Assert.True(Get<SJCamera>("Camera").moveTotarget);
+        Play("wait 1");
         Assert.True(Get<RawImage>("Fade").color.a > 0.5f && Shown("Fade"));
         Play("wait 5");
         Assert.False(Shown("Fade"));
-        Assert.Equal(Find("Player").transform, Get<SJCamera>("Camera").target);
+        Assert.Same(Find("Player").transform, Get<SJCamera>("Camera").target);
     }
 
     // Job 8
@@ -172,7 +176,7 @@ public class GameTests
         Level();
         Play("drag MechB");
         Assert.Equal(1, Get<MountSwitch>("MechB").value);
-        Assert.Equal(Find("MountB").transform, Find("Balloon").transform.parent);
+        Assert.Same(Find("MountB").transform, Find("Balloon").transform.parent);
         Assert.True(Shown("Balloon"));
         Assert.Equal(ResponderState.Moving, Get<TranslateResponder>("Gate").state);
         Play("wait 1.2");
@@ -181,11 +185,20 @@ public class GameTests
     }
 
     [Fact]
+    public void SingleResponderIgnoresTheReverseValue()
+    {
+        Level();
+        Play("drag MechB", "wait 1.2", "tap MechB", "wait 1.2");
+        Assert.Equal(-1, Get<MountSwitch>("MechB").value);
+        Near(Find("GateEnd").transform.position, Find("Gate").transform.position);
+    }
+
+    [Fact]
     public void DropOffEveryMechanismMountsNothing()
     {
         Level();
         Play("drag Tower", "wait 1.2");
-        Assert.Equal(Find("UGrad").transform, Find("Balloon").transform.parent);
+        Assert.Same(Find("UGrad").transform, Find("Balloon").transform.parent);
         Assert.Equal("count1", Picture("Count"));
     }
 
@@ -195,7 +208,7 @@ public class GameTests
     {
         Level();
         Play("wait 1.2", "tap MechA");
-        Assert.Equal(Find("UGrad").transform, Find("BalloonA").transform.parent);
+        Assert.Same(Find("UGrad").transform, Find("BalloonA").transform.parent);
         Assert.False(Find("BalloonA").activeSelf);
         Assert.Equal(-1, Get<MountSwitch>("MechA").value);
         Assert.True(Get<AudioSource>("UGrad").isPlaying);
@@ -210,7 +223,7 @@ public class GameTests
     public void SceneConfigMountsItsBalloonAtStart()
     {
         Level();
-        Assert.Equal(Find("MountA2").transform, Find("BalloonA").transform.parent);
+        Assert.Same(Find("MountA2").transform, Find("BalloonA").transform.parent);
         Assert.Equal(1, Get<MountSwitch>("MechA").value);
     }
 
@@ -270,12 +283,12 @@ public class GameTests
         Level();
         Transform player = Find("Player").transform, parent = player.parent;
         Play("stick 1 0", "wait 2", "stick 0 0");
-        Assert.Equal(Find("Bridge").transform, player.parent);
+        Assert.Same(Find("Bridge").transform, player.parent);
         Get<TranslateResponder>("Bridge").Perform(1);
         Play("wait 1.1");
         Near(new Vector3(4, 0, 4), player.position);
         Play("stick 0 -1", "wait 1", "stick 0 0");
-        Assert.Equal(parent, player.parent);
+        Assert.Same(parent, player.parent);
     }
 
     // Job 14
@@ -392,13 +405,14 @@ public class GameTests
     public void PoolReusesRecycledEffectsAcrossSceneLoads()
     {
         Level();
-        GameObject first = ObjectPool.GetInstance().GetObj("BigSplash");
-        Assert.NotSame(first, ObjectPool.GetInstance().GetObj("BigSplash"));
+        GameObject first = ObjectPool.GetInstance().GetObj("BigSplash"), second = ObjectPool.GetInstance().GetObj("BigSplash");
+        Assert.NotSame(first, second);
         Play("press Restart", "wait 1.1");
         Assert.True(first);
         Assert.False(first.activeSelf);
         Assert.Same(first, ObjectPool.GetInstance().GetObj("BigSplash"));
         Assert.True(first.activeSelf);
+        Assert.Same(second, ObjectPool.GetInstance().GetObj("BigSplash"));
     }
 
     [Fact]
