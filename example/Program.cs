@@ -28,7 +28,7 @@ public static class Game
         Host.Frame();
     }
 
-    static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static bool Number(string s, out float f) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f);
 
     // The stick is held down while it is off centre: the joystick reports it every frame.
     static void Frame()
@@ -48,11 +48,11 @@ public static class Game
         GameObject g = w.Length > 1 ? Host.Find(w[1]) : null;
         switch (w[0])
         {
-            case "wait":
-                for (int i = (int)Math.Round(Number(w[1]) / Time.deltaTime); i > 0 && !Host.Quit; i--) Frame();
+            case "wait" when w.Length == 2 && Number(w[1], out float seconds):
+                for (int i = (int)Math.Round(seconds / Time.deltaTime); i > 0 && !Host.Quit; i--) Frame();
                 return;
-            case "stick":
-                stick = new Vector2(Number(w[1]), Number(w[2]));
+            case "stick" when w.Length == 3 && Number(w[1], out float x) && Number(w[2], out float y):
+                stick = new Vector2(x, y);
                 GameObject joystick = GameObject.FindGameObjectWithTag("Joystick");
                 if (joystick && stick.magnitude == 0) joystick.GetComponent<Joystick>().OnPointerUp.Invoke(stick);
                 return;
@@ -60,10 +60,10 @@ public static class Game
                 if (g.activeInHierarchy) g.GetComponent<Button>().onClick.Invoke();
                 else Console.WriteLine(w[1] + " is not shown");
                 return;
-            case "tap" when g:
+            case "tap" when g && Camera.main:
                 Host.Tap(Screen(g));
                 return;
-            case "drag" when g:
+            case "drag" when g && Camera.main && Host.Find("UGrad"):
                 Host.Drag(Host.Find("UGrad"), Screen(g));
                 return;
             case "send" when g && w.Length > 2:
@@ -73,7 +73,7 @@ public static class Game
                 Image image = g.GetComponent<Image>();
                 RawImage raw = g.GetComponent<RawImage>();
                 Console.WriteLine($"{g.name}: active {g.activeInHierarchy}, position {g.transform.position}, rotation {g.transform.rotation.eulerAngles}"
-                    + (image ? ", picture " + image.sprite.name : "") + (raw ? ", colour " + raw.color : "") + ", progress " + PlayerPrefs.GetInt("Scene"));
+                    + (image ? ", picture " + image.sprite?.name : "") + (raw ? ", colour " + raw.color : "") + ", progress " + PlayerPrefs.GetInt("Scene"));
                 return;
         }
         Console.WriteLine("unknown action or name: " + line);

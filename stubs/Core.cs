@@ -357,9 +357,9 @@ namespace UnityEngine
         internal static void Frame()
         {
             Time.frameCount++;
-            foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
+            foreach (MonoBehaviour b in Behaviours())
             {
-                if (b.isActiveAndEnabled && !b.started)
+                if (!b.started && b.isActiveAndEnabled)
                 {
                     b.started = true;
                     Call(b, "Start");
