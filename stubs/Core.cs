@@ -125,18 +125,8 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool on = true;
-        public bool isActiveAndEnabled => on && gameObject.activeInHierarchy;
-        public bool enabled
-        {
-            get => on;
-            set
-            {
-                if (on == value) return;
-                on = value;
-                if (this is MonoBehaviour m && m.awoken && gameObject.activeInHierarchy) Engine.Call(m, value ? "OnEnable" : "OnDisable");
-            }
-        }
+        public bool enabled { get; set; } = true;
+        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
