@@ -30,11 +30,13 @@ public static class Game
 
     static bool Number(string s, out float f) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f);
 
+    // The joystick that is shown, or null.
+    static Joystick ShownJoystick() => GameObject.FindGameObjectWithTag("Joystick")?.GetComponent<Joystick>();
+
     // The stick is held down while it is off centre: the joystick reports it every frame.
     static void Frame()
     {
-        GameObject joystick = GameObject.FindGameObjectWithTag("Joystick");
-        if (joystick && stick.magnitude > 0) joystick.GetComponent<Joystick>().OnValueChanged.Invoke(stick);
+        if (stick.magnitude > 0) ShownJoystick()?.OnValueChanged.Invoke(stick);
         Host.Frame();
     }
 
@@ -53,8 +55,7 @@ public static class Game
                 return;
             case "stick" when w.Length == 3 && Number(w[1], out float x) && Number(w[2], out float y):
                 stick = new Vector2(x, y);
-                GameObject joystick = GameObject.FindGameObjectWithTag("Joystick");
-                if (joystick && stick.magnitude == 0) joystick.GetComponent<Joystick>().OnPointerUp.Invoke(stick);
+                if (stick.magnitude == 0) ShownJoystick()?.OnPointerUp.Invoke(stick);
                 return;
             case "press" when g && g.GetComponent<Button>():
                 if (g.activeInHierarchy) g.GetComponent<Button>().onClick.Invoke();

@@ -27,9 +27,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            Transform t = (target as GameObject)?.transform ?? ((Component)target).transform;
-            while (t.parent) t = t.parent;
-            t.gameObject.kept = true;
+            Engine.Root((target as GameObject) ?? ((Component)target).gameObject).kept = true;
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -382,7 +380,7 @@ namespace UnityEngine
             }
         }
 
-        static GameObject Root(GameObject g) => g.transform.parent ? Root(g.transform.parent.gameObject) : g;
+        internal static GameObject Root(GameObject g) => g.transform.parent ? Root(g.transform.parent.gameObject) : g;
 
         // Builds a scene; its objects wake once it is whole.
         internal static void Build(Action build)
