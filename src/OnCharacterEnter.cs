@@ -20,7 +20,7 @@ public class OnCharacterEnter : MonoBehaviour
         // When a Player or Ghost lands in the water, it splashes and the level restarts.
         if (collision.transform.CompareTag(playerTag)|| collision.transform.CompareTag("Ghost"))
         {
-            ParticleSystem ps = ObjectPool.GetInstance().GetObj("BigSplash").GetComponent<ParticleSystem>();
+            ParticleSystem ps = ObjectPool.GetInstance().GetObj(vfxName).GetComponent<ParticleSystem>();
             ps.transform.position = collision.contacts[0].point;
             ps.Play();
             PlayAudio();
@@ -33,7 +33,7 @@ public class OnCharacterEnter : MonoBehaviour
         // Objects with otherTag only splash and never trigger a restart.
         if (collision.transform.CompareTag(otherTag))
         {
-            ParticleSystem ps = ObjectPool.GetInstance().GetObj("BigSplash").GetComponent<ParticleSystem>();
+            ParticleSystem ps = ObjectPool.GetInstance().GetObj(vfxName).GetComponent<ParticleSystem>();
             ps.transform.position = collision.contacts[0].point;
             ps.Play();
             PlayAudio();

@@ -35,6 +35,7 @@ public class SJCamera : MonoBehaviour
     public void ChangeTarget(SJCharacter trans)
     {
         target = trans.transform;
+        StopCoroutine("MoveTarget");
         StartCoroutine("MoveTarget");
     }
 
@@ -100,13 +101,13 @@ public class SJCamera : MonoBehaviour
         moveTotarget = true;
         while (currentMT < 0.6f)
         {
-            transform.position = Vector3.Lerp(this.transform.position, target.position + Office, moveSpeed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(this.transform.position, target.position + Office, moveSpeed * Time.deltaTime);
             currentMT += Time.deltaTime;
 
             yield return Time.deltaTime;
         }
-        // Lerp toward a moving goal never lands exactly, so the offset position is set outright at
-        // the end.
+        // A goal that moves during the glide isn't reached at the start speed, so the offset
+        // position is set outright at the end.
         transform.position = target.position + Office;
         moveTotarget = false;
 

@@ -74,6 +74,8 @@ public class UGrad : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHan
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        // A drag ignored at its start drops nothing and leaves the fly-back running.
+        if (state != UIState.Dragging) return;
         RaycastHit hit;
 
         // Dropping needs a held item and a hit on the Drag3D layer within 100 units.
