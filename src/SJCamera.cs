@@ -15,7 +15,7 @@ public class SJCamera : MonoBehaviour
     private float currentAngle;
     private float currentMT;
 
-    private Vector3 Office;
+    private Vector3 offset;
     [HideInInspector]
     public bool moveTotarget;
     [HideInInspector]
@@ -27,7 +27,7 @@ public class SJCamera : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player").transform;
         // The offset from the tagged Player at start is kept for every later target, so the camera
         // keeps the same framing.
-        Office = transform.position - player.position;
+        offset = transform.position - player.position;
 
         target = player;
     }
@@ -53,8 +53,7 @@ public class SJCamera : MonoBehaviour
         // Only reposition once the target drifts more than seeangle degrees off the view axis.
         if (currentAngle > seeangle)
         {
-            Vector3 targetpos = target.position + Office;
-            transform.position = targetpos;
+            transform.position = target.position + offset;
         }
     }
 
@@ -95,20 +94,20 @@ public class SJCamera : MonoBehaviour
 
         // Speed is chosen so the gap would close in 0.6 s at its start rate; e.g. 3 units apart
         // gives 5 units/s.
-        float moveSpeed = Vector3.Distance(this.transform.position, target.position + Office) / 0.6f;
+        float moveSpeed = Vector3.Distance(this.transform.position, target.position + offset) / 0.6f;
 
         // While set, LateUpdate skips FollowTarget so the two position writers never fight.
         moveTotarget = true;
         while (currentMT < 0.6f)
         {
-            transform.position = Vector3.MoveTowards(this.transform.position, target.position + Office, moveSpeed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(this.transform.position, target.position + offset, moveSpeed * Time.deltaTime);
             currentMT += Time.deltaTime;
 
             yield return Time.deltaTime;
         }
         // A goal that moves during the glide isn't reached at the start speed, so the offset
         // position is set outright at the end.
-        transform.position = target.position + Office;
+        transform.position = target.position + offset;
         moveTotarget = false;
 
         StopCoroutine("MoveTarget");
