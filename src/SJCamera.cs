@@ -92,13 +92,13 @@ public class SJCamera : MonoBehaviour
     {
         currentMT = 0;
 
-        // Speed is chosen so the gap would close in 0.6 s at its start rate; e.g. 3 units apart
-        // gives 5 units/s.
-        float moveSpeed = Vector3.Distance(this.transform.position, target.position + offset) / 0.6f;
+        // Speed is chosen so the gap would close in cameraMoveTime (0.6 s) at its start rate; e.g.
+        // 3 units apart gives 5 units/s.
+        float moveSpeed = Vector3.Distance(this.transform.position, target.position + offset) / SJGameManager.cameraMoveTime;
 
         // While set, LateUpdate skips FollowTarget so the two position writers never fight.
         moveTotarget = true;
-        while (currentMT < 0.6f)
+        while (currentMT < SJGameManager.cameraMoveTime)
         {
             transform.position = Vector3.MoveTowards(this.transform.position, target.position + offset, moveSpeed * Time.deltaTime);
             currentMT += Time.deltaTime;
