@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public class UGrad : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
-    UIState state = 0;
+    UIState state = UIState.Idle;
     RectTransform m_rt;
     [SerializeField]
     float lerp = 0.1f;
