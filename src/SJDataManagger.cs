@@ -74,9 +74,9 @@ public class SJDataManagger : MonoBehaviour
         }
     }
 
-    void LoadLevel(string indexI)
+    void LoadLevel(string sceneName)
     {
-        SceneManager.LoadScene(indexI);
+        SceneManager.LoadScene(sceneName);
     }
 
     void LoadData()
