@@ -13,7 +13,7 @@ public class SJCamera : MonoBehaviour
     [SerializeField] private RawImage rawImage;
 
     private float currentAngle;
-    private float currentMT;
+    private float currentMoveTime;
 
     private Vector3 offset;
     [HideInInspector]
@@ -90,7 +90,7 @@ public class SJCamera : MonoBehaviour
 
     IEnumerator MoveTarget()
     {
-        currentMT = 0;
+        currentMoveTime = 0;
 
         // Speed is chosen so the gap would close in cameraMoveTime (0.6 s) at its start rate; e.g.
         // 3 units apart gives 5 units/s.
@@ -98,10 +98,10 @@ public class SJCamera : MonoBehaviour
 
         // While set, LateUpdate skips FollowTarget so the two position writers never fight.
         moveTotarget = true;
-        while (currentMT < SJGameManager.cameraMoveTime)
+        while (currentMoveTime < SJGameManager.cameraMoveTime)
         {
             transform.position = Vector3.MoveTowards(this.transform.position, target.position + offset, moveSpeed * Time.deltaTime);
-            currentMT += Time.deltaTime;
+            currentMoveTime += Time.deltaTime;
 
             yield return Time.deltaTime;
         }
